@@ -232,10 +232,10 @@ namespace QUAREVIA.Market.Service.VisualParametersContract
 
             // IsForeColorUsed.
             var mixedValue_IsForeColorUsed = mixingBasicFormatting.IsForeColorUsed;
-            // The "used" flags are gated on the colour's own known flag, but their result is
-            // recorded under the separate ForeColorUsed flag.
+            // The "used" flags are gated on their own known flag, under which their result is
+            // recorded.
             bool foreColorUsedCanBeMixed = mixValues(
-                allGroups, BasicFormattingGroupParameters.ForeColor, group => group.IsForeColorUsed, ref mixedValue_IsForeColorUsed);
+                allGroups, BasicFormattingGroupParameters.ForeColorUsed, group => group.IsForeColorUsed, ref mixedValue_IsForeColorUsed);
             mixingBasicFormatting.IsForeColorUsed = mixedValue_IsForeColorUsed;
             mixingBasicFormatting.SetValueKnownState(BasicFormattingGroupParameters.ForeColorUsed, foreColorUsedCanBeMixed);
 
@@ -249,7 +249,7 @@ namespace QUAREVIA.Market.Service.VisualParametersContract
             // IsBackColorUsed.
             var mixedValue_IsBackColorUsed = mixingBasicFormatting.IsBackColorUsed;
             bool backColorUsedCanBeMixed = mixValues(
-                allGroups, BasicFormattingGroupParameters.BackColor, group => group.IsBackColorUsed, ref mixedValue_IsBackColorUsed);
+                allGroups, BasicFormattingGroupParameters.BackColorUsed, group => group.IsBackColorUsed, ref mixedValue_IsBackColorUsed);
             mixingBasicFormatting.IsBackColorUsed = mixedValue_IsBackColorUsed;
             mixingBasicFormatting.SetValueKnownState(BasicFormattingGroupParameters.BackColorUsed, backColorUsedCanBeMixed);
 

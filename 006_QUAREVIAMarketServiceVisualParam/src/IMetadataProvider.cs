@@ -1,0 +1,12 @@
+using QUAREVIA.Market.Service.VisualParametersContract.BasicFormatting;
+
+namespace QUAREVIA.Market.Service.VisualParametersContract
+{
+    /// <summary>
+    /// Gives the metadata that resets each kind of parameter group to its defaults.
+    /// </summary>
+    public interface IMetadataProvider
+    {
+        IVisualParametersGroupMetadata<BasicFormattingGroup, BasicFormattingGroupParameters> BasicFormattingMetadata { get; }
+    }
+}

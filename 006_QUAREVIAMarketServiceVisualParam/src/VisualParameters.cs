@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using QUAREVIA.Market.Service.VisualParametersContract.BasicFormatting;
+
+namespace QUAREVIA.Market.Service.VisualParametersContract
+{
+    /// <summary>
+    /// The visual parameters of one node of a tree (a column and its children), made of parameter
+    /// groups; a group that is not initialized takes its values from a template or from defaults.
+    /// </summary>
+    public class VisualParameters
+    {
+        #region Constructors
+
+        public VisualParameters()
+        {
+            Children = new List<VisualParameters>();
+        }
+
+        #endregion
+
+        #region Public properties
+
+        /// <summary>
+        /// Gets the child nodes; empty for a leaf.
+        /// </summary>
+        public IList<VisualParameters> Children { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the basic formatting; null when the node has none.
+        /// </summary>
+        public BasicFormattingGroup BasicFormatting { get; set; }
+
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Resets each group that is not initialized from the default parameters, or from the
+        /// metadata where the default has no initialized group.
+        /// </summary>
+        public void InitializeIfNecessary(VisualParameters defaultParameters, IMetadataProvider metadataProvider)
+        {
+            if (BasicFormatting != null && !BasicFormatting.IsInitialized)
+            {
+                VisualParametersMixer.ResetData<BasicFormattingGroup, IVisualParametersGroupMetadata<BasicFormattingGroup, BasicFormattingGroupParameters>, BasicFormattingGroupParameters>(
+                    BasicFormatting,
+                    defaultParameters?.BasicFormatting,
+                    metadataProvider.BasicFormattingMetadata);
+            }
+        }
+
+        /// <summary>
+        /// Merges the source's groups into this one node of the destination: only groups that are
+        /// missing or not initialized there take a copy of the source's.
+        /// </summary>
+        public static void MergeParameters(VisualParameters source, VisualParameters destination)
+        {
+            if (source.BasicFormatting != null && (destination.BasicFormatting == null || !destination.BasicFormatting.IsInitialized))
+            {
+                destination.BasicFormatting = VisualParametersGroupBase.Copy(source.BasicFormatting);
+            }
+        }
+
+        #endregion
+    }
+}
