@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QUAREVIA.Framework.Service.EmailSenderContract;
-using QUAREVIA.Framework.Domain.DataContract.Components;
 using QUAREVIA.Framework.Core.ComponentsContract;
 using System.Net.Mail;
 using QUAREVIA.Framework.Domain.DataContract.Exceptions;

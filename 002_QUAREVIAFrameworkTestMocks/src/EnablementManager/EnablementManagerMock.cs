@@ -1,7 +1,6 @@
 using System;
 using QUAREVIA.Framework.Service.EnablementsContract;
 using QUAREVIA.Framework.Domain.DataContract.Enablements;
-using QUAREVIA.Framework.Domain.Data.Enablements;
 using QUAREVIA.Framework.Domain.DataContract.Observers;
 using QUAREVIA.Framework.Domain.Data.Observers;
 using System.Diagnostics.CodeAnalysis;

@@ -1,0 +1,31 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace QUAREVIA.Framework.Domain.DataContract.Exceptions
+{
+    /// <summary>
+    /// Root of the application's own exceptions.
+    /// </summary>
+    [Serializable]
+    public class QUAREVIAException : Exception
+    {
+        public QUAREVIAException()
+        {
+        }
+
+        public QUAREVIAException(string message)
+            : base(message)
+        {
+        }
+
+        public QUAREVIAException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+
+        protected QUAREVIAException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace QUAREVIA.Framework.Service.MailManagerContract
+{
+    /// <summary>
+    /// A message handed to the mail manager.
+    /// </summary>
+    public class MailMessage
+    {
+    }
+}
