@@ -13,6 +13,7 @@ namespace QUAREVIA.Example
         private static readonly SortedDictionary<string, Action<string[]>> _examples = new SortedDictionary<string, Action<string[]>>
         {
             { "002", TestMocksExample.Run },
+            { "005", IMDomainDataExample.Run },
             { "006", VisualParametersExample.Run },
             { "007", DataAccessLayerContractExample.Run },
         };

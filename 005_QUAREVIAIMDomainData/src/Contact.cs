@@ -7,6 +7,7 @@ namespace QUAREVIA.IM.Domain.Data
     /// <summary>
     /// Contains (not necessarily the full) information about the contact.
     /// </summary>
+    [Serializable]
     [DebuggerDisplay("UserId = {UserId}, DisplayName = {DisplayName}, Group = {Group}, Status = {Status}, Blocked = {Blocked}")]
     public sealed class Contact
     {

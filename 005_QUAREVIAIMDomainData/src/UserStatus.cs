@@ -1,0 +1,11 @@
+namespace QUAREVIA.IM.Domain.Data
+{
+    /// <summary>
+    /// Whether a contact can be reached.
+    /// </summary>
+    public enum UserStatus
+    {
+        Available,
+        Unavailable
+    }
+}
