@@ -12,6 +12,7 @@ namespace QUAREVIA.Example
 
         private static readonly SortedDictionary<string, Action<string[]>> _examples = new SortedDictionary<string, Action<string[]>>
         {
+            { "001", SpreadMatrixWrapperExample.Run },
             { "002", TestMocksExample.Run },
             { "005", IMDomainDataExample.Run },
             { "006", VisualParametersExample.Run },

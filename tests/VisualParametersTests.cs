@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -42,21 +41,6 @@ namespace QUAREVIA.Tests
             public void Reset(BasicFormattingGroup data)
             {
                 data.FontFamily = "metadata";
-            }
-        }
-
-        private sealed class LogListener : TraceListener
-        {
-            public readonly List<string> Lines = new List<string>();
-
-            public override void Write(string message)
-            {
-                Lines.Add(message);
-            }
-
-            public override void WriteLine(string message)
-            {
-                Lines.Add(message);
             }
         }
 
@@ -200,17 +184,11 @@ namespace QUAREVIA.Tests
             Assert.Equal(new[] { ConditionOperator.Between, ConditionOperator.HasValue }, ConditionBase.GetSupportedOperators(DataType.Numeric, new[] { ConditionOperator.IsTrue, ConditionOperator.Between, ConditionOperator.HasValue }).ToArray());
             Assert.Empty(ConditionBase.GetSupportedOperators(DataType.Numeric, new ConditionOperator[0]));
 
-            var listener = new LogListener();
-            Trace.Listeners.Add(listener);
-            try
+            using (var log = new LogCapture())
             {
                 Assert.Equal(0, ConditionBase.GetParametersCount((ConditionOperator)77));
+                Assert.Contains(log.Lines, line => line.Contains("'77.'"));
             }
-            finally
-            {
-                Trace.Listeners.Remove(listener);
-            }
-            Assert.Contains(listener.Lines, line => line.Contains("'77.'"));
         }
 
         [Fact]
