@@ -332,9 +332,9 @@ namespace QUAREVIA.Trading.FxQuoteboard.Model
 				return string.Empty;
 			}
 
-			// The new volume is compared with the best volume in the previous snapshot, not with
-			// the stored formatted text.
-			if (volume != _lastMarketData.GetBestPriceVolume(_priceType) || !scaleData.Equals(_lastScaleData))
+			// The new volume is compared with the best volume in the previous snapshot; the stored
+			// text is blank after a custom price, so it is formatted again then.
+			if (volume != _lastMarketData.GetBestPriceVolume(_priceType) || !scaleData.Equals(_lastScaleData) || _last.IsPriceCustom)
 			{
 				FormatInfoParams formatInfoParams = FormatInfoParams.Create(scaleData.ExpressionInfoClass, (int)scaleData.Scale, scaleData.ExtraResolution,
 																			scaleData.ExtraResolutionForHighPrecision,

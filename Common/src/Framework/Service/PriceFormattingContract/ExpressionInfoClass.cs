@@ -1,0 +1,10 @@
+namespace QUAREVIA.Framework.Service.PriceFormattingContract
+{
+    /// <summary>
+    /// What kind of value an expression gives.
+    /// </summary>
+    public enum ExpressionInfoClass
+    {
+        Price
+    }
+}

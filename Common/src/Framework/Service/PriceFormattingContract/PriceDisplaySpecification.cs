@@ -1,0 +1,10 @@
+namespace QUAREVIA.Framework.Service.PriceFormattingContract
+{
+    /// <summary>
+    /// How prices are written out.
+    /// </summary>
+    public enum PriceDisplaySpecification
+    {
+        Decimal
+    }
+}
