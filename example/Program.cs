@@ -15,6 +15,7 @@ namespace QUAREVIA.Example
             { "001", SpreadMatrixWrapperExample.Run },
             { "002", TestMocksExample.Run },
             { "003", FxQuoteboardExample.Run },
+            { "004", MonitorControllerExample.Run },
             { "005", IMDomainDataExample.Run },
             { "006", VisualParametersExample.Run },
             { "007", DataAccessLayerContractExample.Run },

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using QUAREVIA.Market.Service.VisualParametersContract.BasicFormatting;
+using QUAREVIA.Market.Service.VisualParametersContract.ConditionalColoring;
+using QUAREVIA.Market.Service.VisualParametersContract.Histogram;
 
 namespace QUAREVIA.Market.Service.VisualParametersContract
 {
@@ -14,6 +16,7 @@ namespace QUAREVIA.Market.Service.VisualParametersContract
         public VisualParameters()
         {
             Children = new List<VisualParameters>();
+            ConditionalColoringConditions = new List<ConditionalColoringCondition>();
         }
 
         #endregion
@@ -29,6 +32,16 @@ namespace QUAREVIA.Market.Service.VisualParametersContract
         /// Gets or sets the basic formatting; null when the node has none.
         /// </summary>
         public BasicFormattingGroup BasicFormatting { get; set; }
+
+        /// <summary>
+        /// Gets or sets the histogram; null when the node has none.
+        /// </summary>
+        public HistogramGroup Histogram { get; set; }
+
+        /// <summary>
+        /// Gets the conditions whose colours the node's values take.
+        /// </summary>
+        public IList<ConditionalColoringCondition> ConditionalColoringConditions { get; private set; }
 
         #endregion
 
