@@ -110,7 +110,7 @@ namespace QUAREVIA.Tests
             var aggregator = StateAggregator.CreateStrongAggregator();
             var received = new ObserverState(ObserverStatus.Received);
             var requesting = new ObserverState(ObserverStatus.Requesting);
-            var error = new ObserverState(ObserverStatus.Error, "lost");
+            var error = new ObserverState(ObserverStatus.Error);
             var notSubscribed = new ObserverState(ObserverStatus.NotSubscribed);
 
             Assert.Same(error, aggregator.Aggregate(new[] { requesting, received, error }));

@@ -46,7 +46,7 @@ namespace MarketDataStandIn
             }
             if (!_server.IsKnown(_symbol))
             {
-                return new ObserverState(ObserverStatus.Error, "Unknown symbol " + _symbol);
+                return new ObserverState(ObserverStatus.Error);
             }
             return new ObserverState(_read(out value) ? ObserverStatus.Received : ObserverStatus.Requesting);
         }
