@@ -50,7 +50,6 @@ namespace QUAREVIA.Example
             contract.strategies = strategies(SpreadStrategy.Butterfly, SpreadStrategy.Condor);
             provider.UpdateSettings(ref contract);
             provider.SetCurrentContract("");
-            provider.SetCurrentContract("");
 
             var manager = new SettingsManager(provider);
             ISettingsManager settings = manager;

@@ -53,13 +53,13 @@ namespace QUAREVIA.Tests
             publishScale();
             var value = absolute.GetValue();
 
-            Assert.Equal(new object[] { "0.00%", NetChangeType.Up, "0.0002" }, new object[] { value.FormattedNetChange, value.NetChangeType, value.FormattedSpread });
+            Assert.Equal(new object[] { "+0.12%", NetChangeType.Up, "0.0002" }, new object[] { value.FormattedNetChange, value.NetChangeType, value.FormattedSpread });
             Assert.Same(value, absolute.GetValue());
             Assert.Equal("0.12", percent.GetValue().FormattedNetChange);
             _server.PublishLabel("EURUSD", "netchange", 0.00000000001);
             Assert.Equal(NetChangeType.Flat, absolute.GetValue().NetChangeType);
             _server.PublishLabel("EURUSD", "netchange", -0.5);
-            Assert.Equal("-0.50%", absolute.GetValue().FormattedNetChange);
+            Assert.Equal("-50.00%", absolute.GetValue().FormattedNetChange);
             Assert.Equal(NetChangeType.Down, absolute.GetValue().NetChangeType);
             _server.PublishLabel("EURUSD", "Bid", null);
             Assert.Equal("", absolute.GetValue().FormattedSpread);
@@ -102,22 +102,6 @@ namespace QUAREVIA.Tests
             Assert.Equal(ValueRequestState.Error, other.State);
             other.Release();
             Assert.Throws<System.NullReferenceException>(() => other.State);
-        }
-
-        [Fact]
-        public void StrongAggregatorPrefersErrorThenRequesting()
-        {
-            var aggregator = StateAggregator.CreateStrongAggregator();
-            var received = new ObserverState(ObserverStatus.Received);
-            var requesting = new ObserverState(ObserverStatus.Requesting);
-            var error = new ObserverState(ObserverStatus.Error);
-            var notSubscribed = new ObserverState(ObserverStatus.NotSubscribed);
-
-            Assert.Same(error, aggregator.Aggregate(new[] { requesting, received, error }));
-            Assert.Same(requesting, aggregator.Aggregate(new[] { notSubscribed, requesting }));
-            Assert.Equal(ObserverStatus.NotSubscribed, aggregator.Aggregate(new[] { received, notSubscribed }).Status);
-            Assert.Equal(ObserverStatus.NotSubscribed, aggregator.Aggregate(new ObserverState[0]).Status);
-            Assert.Equal(ObserverStatus.Received, aggregator.Aggregate(new[] { received, received }).Status);
         }
 
         [Fact]

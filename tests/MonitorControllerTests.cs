@@ -242,6 +242,7 @@ namespace QUAREVIA.Tests
             _parameters.ConditionalColoringConditions.Add(new ConditionalColoringCondition { IsActive = true, Operator = ConditionOperator.GreaterThan, Parameters = new[] { "x" } });
             _parameters.ConditionalColoringConditions.Add(new ConditionalColoringCondition { IsActive = true, Operator = ConditionOperator.NotBetween, Parameters = new[] { "0", "1" }, Color = Color.Blue });
             _parameters.ConditionalColoringConditions.Add(new ConditionalColoringCondition { IsActive = true, Operator = ConditionOperator.HasNoValue });
+            _parameters.ConditionalColoringConditions.Add(new ConditionalColoringCondition { IsActive = true, Operator = ConditionOperator.LessThan, Parameters = new[] { "2", "9" } });
             _curve.Conditions.Add(condition("Overbought", true, Color.Red));
             _curve.Conditions.Add(condition("Oversold", false, Color.Red));
 
@@ -253,7 +254,7 @@ namespace QUAREVIA.Tests
             var custom = outputCell().GetToolTipData();
 
             Assert.Equal(new[] { "EURUSD", "", "Last", "1.50" }, new[] { label.FirstTitle, label.SecondTitle, label.ContentData[0].Caption, label.ContentData[0].Text });
-            Assert.Equal(new[] { "Between 2 1", "NotBetween 0 1" }, label.SimpleConditionsData.Select(data => data.Caption));
+            Assert.Equal(new[] { "Between 2 1", "NotBetween 0 1", "LessThan 2" }, label.SimpleConditionsData.Select(data => data.Caption));
             Assert.Equal(new[] { "RSI(14)", "RSI(14): Value", "Overbought (> 70)" }, new[] { output.SecondTitle, output.ContentData[0].Caption, output.ContentData[1].Caption });
             Assert.Equal(2, output.ContentData.Count);
             Assert.Equal(new[] { "My column", "Mine: Value" }, new[] { custom.SecondTitle, custom.ContentData[0].Caption });

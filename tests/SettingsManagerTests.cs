@@ -155,7 +155,6 @@ namespace QUAREVIA.Tests
         public void ConvertersMapEveryValueBothWaysAndRejectOthers()
         {
             settings.SpreadMatrixPreferencesTable = _main;
-            var read = new PreferencesTable();
             var table = new PreferencesTable();
             for (var i = 0; i < 5; ++i)
             {
@@ -171,7 +170,6 @@ namespace QUAREVIA.Tests
                 table.SetPreference(PreferencesKey.TradedVolumeDisplaySetting, (ETradedVolumeDisplaySettings)(i % 4));
                 settings.FlushSettings(table);
 
-                settings.PreviewPreferencesTable = read;
                 _provider.RaiseUpdate(SpreadMatrixCom.ESettingsType.None);
 
                 foreach (var key in new[] { PreferencesKey.ColorTheme, PreferencesKey.FontSize, PreferencesKey.PriceDisplaySetting, PreferencesKey.Orientation, PreferencesKey.DOMType, PreferencesKey.ButtonsStyle, PreferencesKey.OrderSizeButtonBehavior, PreferencesKey.NativeColoring, PreferencesKey.SyntheticColoring, PreferencesKey.TradedVolumeDisplaySetting })
@@ -189,11 +187,16 @@ namespace QUAREVIA.Tests
         [Fact]
         public void GlobalSettingsAreReadIntoAnyTable()
         {
+            settings.SpreadMatrixPreferencesTable = _main;
             store(s => { s.showWarningOnRemove = 1; s.domType = SpreadMatrixCom.EDOMType.OneColumnOffer; return s; });
             var table = new PreferencesTable();
 
             settings.SynchronizeGlobalSettings(table);
             settings.SynchronizeGlobalSettings(null);
+            settings.SynchronizeGlobalSettings(_main);
+
+            Assert.Equal(SpreadMatrixCom.EDOMType.OneColumnOffer, stored().domType);
+            Assert.Equal(EDOMType.OneColumnOffer, _main.GetPreference<EDOMType>(PreferencesKey.DOMType));
 
             Assert.True(table.GetPreference<bool>(PreferencesKey.ShowWarning));
             Assert.Equal(EDOMType.OneColumnOffer, table.GetPreference<EDOMType>(PreferencesKey.DOMType));

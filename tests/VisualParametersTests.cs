@@ -6,6 +6,7 @@ using System.Linq;
 using QUAREVIA.Framework.Domain.Data;
 using QUAREVIA.Market.Service.VisualParametersContract;
 using QUAREVIA.Market.Service.VisualParametersContract.BasicFormatting;
+using QUAREVIA.Market.Service.VisualParametersContract.Histogram;
 using QUAREVIA.Market.Service.VisualParametersContract.Matcher;
 using Xunit;
 
@@ -195,7 +196,7 @@ namespace QUAREVIA.Tests
         public void ParentFormattingIsMixedFromItsChildren()
         {
             var parent = parentOf(
-                node(new BasicFormattingGroup { ForeColor = Color.Red, IsForeColorUsed = true, FontSize = 9f, IsInitialized = true, IsActive = true }),
+                node(new BasicFormattingGroup { ForeColor = Color.Red, IsForeColorUsed = true, IsBackColorUsed = true, FontSize = 9f, IsInitialized = true, IsActive = true }),
                 node(new BasicFormattingGroup(BasicFormattingGroupParameters.ForeColor | BasicFormattingGroupParameters.FontSize) { ForeColor = Color.Red, FontSize = 10f, IsActive = true }),
                 new VisualParameters());
 
@@ -210,11 +211,12 @@ namespace QUAREVIA.Tests
             Assert.True(mixed.IsInitialized);
             Assert.True(mixed.ActiveState);
 
-            // A mixed parent mixed again keeps the used flag unknown although the colours agree.
+            // A mixed parent mixed again keeps the used flags unknown although the colours agree.
             var grandParent = parentOf(parent, node(new BasicFormattingGroup { ForeColor = Color.Red, IsForeColorUsed = false }));
             VisualParametersMixer.UpdateParentFromChildren(grandParent, new VisualParameters[2], null);
             Assert.True(grandParent.BasicFormatting.IsValueKnown(BasicFormattingGroupParameters.ForeColor));
             Assert.False(grandParent.BasicFormatting.IsValueKnown(BasicFormattingGroupParameters.ForeColorUsed));
+            Assert.False(grandParent.BasicFormatting.IsValueKnown(BasicFormattingGroupParameters.BackColorUsed));
             Assert.Null(grandParent.BasicFormatting.ActiveState);
 
             var leaf = node(new BasicFormattingGroup { FontFamily = "leaf" });
@@ -247,6 +249,7 @@ namespace QUAREVIA.Tests
         public void TemplateIsMergedIntoNotInitializedGroupsOfATree()
         {
             var template = node(new BasicFormattingGroup { FontFamily = "template", IsInitialized = true });
+            template.Histogram = new HistogramGroup { IsInitialized = true };
             var child = new VisualParameters();
             var tree = parentOf(child);
             tree.BasicFormatting = new BasicFormattingGroup { FontFamily = "own", IsInitialized = true };
@@ -258,6 +261,7 @@ namespace QUAREVIA.Tests
             Assert.Equal("own", tree.BasicFormatting.FontFamily);
             Assert.Equal("template", child.BasicFormatting.FontFamily);
             Assert.NotSame(template.BasicFormatting, child.BasicFormatting);
+            Assert.True(child.Histogram.IsInitialized);
             Assert.Equal("template", second.BasicFormatting.FontFamily);
             VisualParametersMixer.MergeParameters(null, new[] { new VisualParameters() });
             Assert.Throws<ArgumentNullException>(() => VisualParametersMixer.MergeParameters(template, (VisualParameters)null));

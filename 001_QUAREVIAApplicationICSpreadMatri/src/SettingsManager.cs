@@ -146,7 +146,9 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper.ICDataConsumers
             };
 
             _settingsProvider.GetSettingsInfo(ref info);
+            table.SuspendChanged();
             applyGlobalSettings(table, info);
+            table.ResumeChanged(true);
         }
 
         public void FlushSettings(PreferencesTable table)

@@ -72,6 +72,10 @@ namespace QUAREVIA.Market.Service.VisualParametersContract
             {
                 destination.BasicFormatting = VisualParametersGroupBase.Copy(source.BasicFormatting);
             }
+            if (source.Histogram != null && (destination.Histogram == null || !destination.Histogram.IsInitialized))
+            {
+                destination.Histogram = VisualParametersGroupBase.Copy(source.Histogram);
+            }
         }
 
         #endregion

@@ -93,7 +93,7 @@ namespace MarketDataStandIn
         {
             if (scaleMode.Format == ScaleStringFormat.PercentageSigned)
             {
-                return value.HasValue ? value.Value.ToString("+0.00;-0.00;0.00", CultureInfo.InvariantCulture) + "%" : null;
+                return value.HasValue ? value.Value.ToString("+0.00%;-0.00%;0.00%", CultureInfo.InvariantCulture) : null;
             }
             return value;
         }

@@ -332,9 +332,9 @@ namespace QUAREVIA.Trading.FxQuoteboard.Model
 				return string.Empty;
 			}
 
-			// The new volume is compared with the best volume in the previous snapshot; the stored
-			// text is blank after a custom price, so it is formatted again then.
-			if (volume != _lastMarketData.GetBestPriceVolume(_priceType) || !scaleData.Equals(_lastScaleData) || _last.IsPriceCustom)
+			// The new volume is compared with the best volume in the previous snapshot; a blank
+			// stored text (custom price, or no price before) is formatted again.
+			if (volume != _lastMarketData.GetBestPriceVolume(_priceType) || !scaleData.Equals(_lastScaleData) || string.IsNullOrEmpty(_last.FormattedVolume))
 			{
 				FormatInfoParams formatInfoParams = FormatInfoParams.Create(scaleData.ExpressionInfoClass, (int)scaleData.Scale, scaleData.ExtraResolution,
 																			scaleData.ExtraResolutionForHighPrecision,

@@ -30,7 +30,8 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
             {
                 if (condition.IsActive && isMet(condition.Operator, condition.Parameters, number))
                 {
-                    result.Add(new SimpleConditionData((condition.Operator + " " + string.Join(" ", condition.Parameters)).Trim(), condition.Color));
+                    var parameters = string.Join(" ", condition.Parameters, 0, ConditionBase.GetParametersCount(condition.Operator));
+                    result.Add(new SimpleConditionData((condition.Operator + " " + parameters).Trim(), condition.Color));
                 }
             }
             return result;
