@@ -38,8 +38,15 @@ namespace QUAREVIA.Example
             var configuration = new ConfigurationReader(typeof(TestMocksExample)).GetInstanceConfiguration("quotes");
             Console.WriteLine("1. arguments: {0}", string.Join(", ", configuration.Arguments));
             Console.WriteLine("   configuration: {0}", configuration.Configuration.InnerXml);
-            Console.WriteLine("   Count {0}, Timeout {1}, Mode {2}, Missing {3}", configuration.GetOptionalArgument("Count", 0) + 1, configuration.GetOptionalArgument("Timeout", TimeSpan.Zero).TotalSeconds, configuration.GetOptionalArgument("Mode", MappingAccess.Field), configuration.GetOptionalArgument("Missing", "default"));
-            foreach (Action read in new Action[] { () => new ConfigurationReader(typeof(TestMocksExample)).GetInstanceConfiguration("orders"), () => new ConfigurationReader(typeof(Program)), () => new ConfigurationReader(typeof(Broken)) })
+            Console.WriteLine("   Count {0}, Timeout {1}, Mode {2}, Missing {3}", configuration.GetOptionalArgument("Count", 0) + 1,
+                configuration.GetOptionalArgument("Timeout", TimeSpan.Zero).TotalSeconds, configuration.GetOptionalArgument("Mode", MappingAccess.Field),
+                configuration.GetOptionalArgument("Missing", "default"));
+            foreach (Action read in new Action[]
+                {
+                    () => new ConfigurationReader(typeof(TestMocksExample)).GetInstanceConfiguration("orders"),
+                    () => new ConfigurationReader(typeof(Program)),
+                    () => new ConfigurationReader(typeof(Broken))
+                })
             {
                 try
                 {

@@ -17,6 +17,9 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper
             field = value;
         }
 
+        /// <summary>
+        /// Unsubscribes the consumer from the provider, when there is one.
+        /// </summary>
         public static void UnsubscribeConsumer(ISpreadMatrixSettingsProvider provider, ISpreadMatrixSettingsConsumer consumer)
         {
             provider?.Unsubscribe(consumer);

@@ -5,8 +5,14 @@ namespace QUAREVIA.Market.Service.VisualParametersContract
     /// </summary>
     public interface IConditionBase
     {
+        /// <summary>
+        /// Gets or sets the operator.
+        /// </summary>
         ConditionOperator Operator { get; set; }
 
+        /// <summary>
+        /// Gets or sets the operator's parameter values.
+        /// </summary>
         string[] Parameters { get; set; }
     }
 }

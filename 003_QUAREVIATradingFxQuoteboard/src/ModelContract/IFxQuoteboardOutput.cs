@@ -7,8 +7,14 @@ namespace QUAREVIA.Trading.FxQuoteboard.ModelContract
 	/// </summary>
 	public interface IFxQuoteboardOutput<T>
 	{
+		/// <summary>
+		/// Gets the current value.
+		/// </summary>
 		T GetValue();
 
+		/// <summary>
+		/// Gets the state of the value's request.
+		/// </summary>
 		ValueRequestState State { get; }
 	}
 }

@@ -10,8 +10,14 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor
     /// </summary>
     public abstract class PortfolioMonitorColumnBase : IPortfolioMonitorColumn
     {
+        #region Fields
+
         private readonly string _caption;
         private readonly HashSet<ColumnTypeFilter> _types;
+
+        #endregion
+
+        #region Constructors
 
         protected PortfolioMonitorColumnBase(string caption, bool isEnabled, PortfolioMonitorColumnContext context, params ColumnTypeFilter[] types)
         {
@@ -21,7 +27,15 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor
             _types = new HashSet<ColumnTypeFilter>(types);
         }
 
+        #endregion
+
+        #region Properties
+
         public bool IsEnabled { get; }
+
+        #endregion
+
+        #region IPortfolioMonitorColumn Members
 
         public PortfolioMonitorColumnContext Context { get; }
 
@@ -34,5 +48,7 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor
         {
             return _types.Contains(filter);
         }
+
+        #endregion
     }
 }

@@ -8,7 +8,13 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor
     /// </summary>
     public class PortfolioMonitorIndicatorColumn : PortfolioMonitorColumnBase, IPortfolioMonitorIndicatorColumn
     {
+        #region Fields
+
         private readonly string _indicatorCaption;
+
+        #endregion
+
+        #region Constructors
 
         public PortfolioMonitorIndicatorColumn(string caption, string indicatorCaption, bool isEnabled, PortfolioMonitorColumnContext context, params ColumnTypeFilter[] types)
             : base(caption, isEnabled, context, types)
@@ -17,6 +23,10 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor
             CustomName = string.Empty;
             CustomIndicatorName = string.Empty;
         }
+
+        #endregion
+
+        #region Properties
 
         public bool AreIndicatorParametersShown { get; set; }
 
@@ -30,6 +40,10 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor
         /// </summary>
         public string CustomName { get; set; }
 
+        #endregion
+
+        #region IPortfolioMonitorIndicatorColumn Members
+
         /// <summary>
         /// Gets the user's name for the indicator, else its own.
         /// </summary>
@@ -37,5 +51,7 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor
         {
             return string.IsNullOrEmpty(CustomIndicatorName) ? _indicatorCaption : CustomIndicatorName;
         }
+
+        #endregion
     }
 }

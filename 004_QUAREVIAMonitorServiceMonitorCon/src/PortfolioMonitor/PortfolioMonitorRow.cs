@@ -9,16 +9,24 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor
     /// </summary>
     public class PortfolioMonitorRow : IPortfolioMonitorRow
     {
+        #region Constructors
+
         public PortfolioMonitorRow(SymbolSpecification symbolSpecification, IPortfolioMonitorRow parentRow)
         {
             SymbolSpecification = symbolSpecification;
             ParentRow = parentRow;
         }
 
+        #endregion
+
+        #region IPortfolioMonitorRow Members
+
         public SymbolSpecification SymbolSpecification { get; }
 
         public PriceDisplayHintProvider.PriceDisplayHint PriceDisplayHint { get; set; }
 
         public IPortfolioMonitorRow ParentRow { get; }
+
+        #endregion
     }
 }

@@ -18,10 +18,19 @@ namespace QUAREVIA.IM.Domain.Data.Protocol
             CsrNumber = csrNumber;
         }
 
+        /// <summary>
+        /// Gets the request's GUID as text.
+        /// </summary>
         public string Id { get; }
 
+        /// <summary>
+        /// Gets the id of the request's category.
+        /// </summary>
         public int RequestCategoryId { get; }
 
+        /// <summary>
+        /// Gets the CSR number.
+        /// </summary>
         public string CsrNumber { get; }
     }
 }

@@ -41,12 +41,24 @@ namespace QUAREVIA.IM.Domain.Data.Protocol
             Time = time;
         }
 
+        /// <summary>
+        /// Gets or sets the addressee.
+        /// </summary>
         public string To { get; set; }
 
+        /// <summary>
+        /// Gets or sets the sender.
+        /// </summary>
         public string From { get; set; }
 
+        /// <summary>
+        /// Gets or sets the text of the message.
+        /// </summary>
         public string Text { get; set; }
 
+        /// <summary>
+        /// Gets or sets the message ID.
+        /// </summary>
         public string MessageId { get; set; }
 
         /// <summary>

@@ -48,30 +48,57 @@ namespace QUAREVIA.Market.Service.VisualParametersContract.BasicFormatting
 
         #region Public properties
 
+        /// <summary>
+        /// Gets the elements the group shows.
+        /// </summary>
         public BasicFormattingGroupParameters VisibleElements { get; private set; }
 
+        /// <summary>
+        /// Gets or sets the text colour.
+        /// </summary>
         public Color ForeColor
         {
             get { return Color.FromArgb(_foreColor); }
             set { _foreColor = value.ToArgb(); }
         }
 
+        /// <summary>
+        /// Gets or sets whether the text colour is used.
+        /// </summary>
         public bool IsForeColorUsed { get; set; }
 
+        /// <summary>
+        /// Gets or sets the background colour.
+        /// </summary>
         public Color BackColor
         {
             get { return Color.FromArgb(_backColor); }
             set { _backColor = value.ToArgb(); }
         }
 
+        /// <summary>
+        /// Gets or sets whether the background colour is used.
+        /// </summary>
         public bool IsBackColorUsed { get; set; }
 
+        /// <summary>
+        /// Gets or sets the font family.
+        /// </summary>
         public string FontFamily { get; set; }
 
+        /// <summary>
+        /// Gets or sets the font size.
+        /// </summary>
         public float FontSize { get; set; }
 
+        /// <summary>
+        /// Gets or sets the font style.
+        /// </summary>
         public FontStyle FontStyle { get; set; }
 
+        /// <summary>
+        /// Gets or sets the content alignment.
+        /// </summary>
         public ContentAlignment ContentAlignment { get; set; }
 
         #endregion
@@ -94,22 +121,34 @@ namespace QUAREVIA.Market.Service.VisualParametersContract.BasicFormatting
             return (_knownValues & parameter) == parameter;
         }
 
+        /// <summary>
+        /// Resets the group and marks every value unknown.
+        /// </summary>
         public override void ResetToUnknownValues()
         {
             base.ResetToUnknownValues();
             _knownValues = 0;
         }
 
+        /// <summary>
+        /// Returns true when the other is a basic formatting group with equal values.
+        /// </summary>
         public override bool Equals(VisualParametersGroupBase other)
         {
             return other is BasicFormattingGroup group && Equals(this, group);
         }
 
+        /// <summary>
+        /// Creates a copy of the group.
+        /// </summary>
         public override object Clone()
         {
             return Copy(this);
         }
 
+        /// <summary>
+        /// Serializes the group to the archive.
+        /// </summary>
         public override void Serialize(IBitWriter archive)
         {
             base.Serialize(archive);
@@ -127,6 +166,9 @@ namespace QUAREVIA.Market.Service.VisualParametersContract.BasicFormatting
             ArchiveUtils.WriteInt32(archive, (int)ContentAlignment);
         }
 
+        /// <summary>
+        /// Deserializes the group from the archive; an unknown version fails.
+        /// </summary>
         public override void Deserialize(IBitReader archive)
         {
             base.Deserialize(archive);

@@ -11,28 +11,43 @@ namespace QUAREVIA.Market.Service.VisualParametersContract.ConditionalColoring
     {
         #region Public properties
 
+        /// <summary>
+        /// Gets or sets the colour a value that meets the condition takes.
+        /// </summary>
         public Color Color { get; set; }
 
         #endregion
 
         #region Public methods
 
+        /// <summary>
+        /// Returns true when the other is a condition with equal values.
+        /// </summary>
         public override bool Equals(VisualParametersGroupBase other)
         {
             return other is ConditionalColoringCondition condition && Equals(this, condition);
         }
 
+        /// <summary>
+        /// Creates a copy of the condition.
+        /// </summary>
         public override object Clone()
         {
             return Copy(this);
         }
 
+        /// <summary>
+        /// Serializes the condition and its colour to the archive.
+        /// </summary>
         public override void Serialize(IBitWriter archive)
         {
             base.Serialize(archive);
             ArchiveUtils.WriteInt32(archive, Color.ToArgb());
         }
 
+        /// <summary>
+        /// Deserializes the condition and its colour from the archive.
+        /// </summary>
         public override void Deserialize(IBitReader archive)
         {
             base.Deserialize(archive);

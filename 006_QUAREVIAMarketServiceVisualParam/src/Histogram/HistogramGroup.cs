@@ -34,16 +34,25 @@ namespace QUAREVIA.Market.Service.VisualParametersContract.Histogram
             return histogram == null || !histogram.IsActive || histogram.IsTextShown;
         }
 
+        /// <summary>
+        /// Returns true when the other is a histogram with equal values.
+        /// </summary>
         public override bool Equals(VisualParametersGroupBase other)
         {
             return other is HistogramGroup group && Equals(this, group);
         }
 
+        /// <summary>
+        /// Creates a copy of the group.
+        /// </summary>
         public override object Clone()
         {
             return Copy(this);
         }
 
+        /// <summary>
+        /// Serializes the group to the archive.
+        /// </summary>
         public override void Serialize(IBitWriter archive)
         {
             base.Serialize(archive);
@@ -51,6 +60,9 @@ namespace QUAREVIA.Market.Service.VisualParametersContract.Histogram
             archive.WriteBool(IsTextShown);
         }
 
+        /// <summary>
+        /// Deserializes the group from the archive; an unknown version fails.
+        /// </summary>
         public override void Deserialize(IBitReader archive)
         {
             base.Deserialize(archive);

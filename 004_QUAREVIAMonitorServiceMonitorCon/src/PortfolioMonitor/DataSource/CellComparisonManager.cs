@@ -10,6 +10,8 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
     /// </summary>
     internal sealed class CellComparisonManager : ICellComparisonManager
     {
+        #region ICellComparisonManager Members
+
         public int CompareCells(CellBase first, CellBase second)
         {
             if (ReferenceEquals(first, second))
@@ -42,5 +44,7 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
         {
             return CompareCells(first, second);
         }
+
+        #endregion
     }
 }

@@ -9,6 +9,8 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
     /// </summary>
     internal static class IndicatorCaptionBuilder
     {
+        #region Methods
+
         /// <summary>
         /// Gets "indicator: output", or the output's name alone.
         /// </summary>
@@ -36,11 +38,17 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
             return createIndicatorCaption(indicatorData, areIndicatorParametersShown, customIndicatorName) + ": " + CreateConditionCaption(indicatorData.Condition, areIndicatorParametersShown);
         }
 
+        #endregion
+
+        #region Private methods
+
         private static string createIndicatorCaption(IndicatorData indicatorData, bool areIndicatorParametersShown, string customIndicatorName)
         {
             return string.IsNullOrEmpty(customIndicatorName)
                 ? indicatorData.StudyManager.BuildChartSpecification().GetShortCaption(areIndicatorParametersShown)
                 : customIndicatorName;
         }
+
+        #endregion
     }
 }

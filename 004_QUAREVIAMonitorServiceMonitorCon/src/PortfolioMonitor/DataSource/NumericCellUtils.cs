@@ -13,6 +13,8 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
     /// </summary>
     internal static class NumericCellUtils
     {
+        #region Methods
+
         /// <summary>
         /// Gets the column's active conditional-colouring conditions that the value meets; empty
         /// without a context.
@@ -36,6 +38,10 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
             }
             return result;
         }
+
+        #endregion
+
+        #region Private methods
 
         /// <summary>
         /// Evaluates a numeric operator; an unsupported operator or a parameter that is not a
@@ -75,5 +81,7 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
                     return value < Math.Min(bounds[0], bounds[1]) || value > Math.Max(bounds[0], bounds[1]);
             }
         }
+
+        #endregion
     }
 }

@@ -21,13 +21,10 @@ namespace Coversant.SoapBox.Core.IQ
             _type = type;
             _childName = childName ?? QUERY;
             Namespace = ns;
-            ResponseType = responseType;
             To = to;
         }
 
         public string Namespace { get; }
-
-        public Type ResponseType { get; }
 
         public override void GetProperties(XmlNode properties)
         {

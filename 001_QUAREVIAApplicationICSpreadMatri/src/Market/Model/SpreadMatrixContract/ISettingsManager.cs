@@ -12,12 +12,24 @@ namespace QUAREVIA.Market.Model.SpreadMatrixContract
         /// </summary>
         void SetCommodities(string first, string second);
 
+        /// <summary>
+        /// Sets the main table; a new one is filled from the host's settings at once.
+        /// </summary>
         PreferencesTable SpreadMatrixPreferencesTable { set; }
 
+        /// <summary>
+        /// Sets the table that view-specific updates go to.
+        /// </summary>
         PreferencesTable PreviewPreferencesTable { set; }
 
+        /// <summary>
+        /// Reads the host's global settings into the table.
+        /// </summary>
         void SynchronizeGlobalSettings(PreferencesTable table);
 
+        /// <summary>
+        /// Sends the table's settings to the host; null sends the main table's.
+        /// </summary>
         void FlushSettings(PreferencesTable table);
     }
 }

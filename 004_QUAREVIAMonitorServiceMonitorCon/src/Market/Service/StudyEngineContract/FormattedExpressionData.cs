@@ -5,14 +5,22 @@ namespace QUAREVIA.Market.Service.StudyEngineContract
     /// </summary>
     public struct FormattedExpressionData
     {
+        #region Constructors
+
         public FormattedExpressionData(double? normalizedValue, string formattedNormalizedValue)
         {
             NormalizedValue = normalizedValue;
             FormattedNormalizedValue = formattedNormalizedValue;
         }
 
+        #endregion
+
+        #region Properties
+
         public double? NormalizedValue { get; }
 
         public string FormattedNormalizedValue { get; }
+
+        #endregion
     }
 }

@@ -5,6 +5,8 @@ namespace QUAREVIA.Monitor.Domain.Data
     /// </summary>
     public sealed class MonitorCellState
     {
+        #region Constructors
+
         public MonitorCellState(MonitorCellStatus status, bool hasData, bool isCellDataInRequest)
         {
             Status = status;
@@ -12,10 +14,16 @@ namespace QUAREVIA.Monitor.Domain.Data
             IsCellDataInRequest = isCellDataInRequest;
         }
 
+        #endregion
+
+        #region Properties
+
         public MonitorCellStatus Status { get; }
 
         public bool HasData { get; }
 
         public bool IsCellDataInRequest { get; }
+
+        #endregion
     }
 }

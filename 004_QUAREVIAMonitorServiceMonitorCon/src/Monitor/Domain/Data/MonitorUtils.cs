@@ -9,6 +9,8 @@ namespace QUAREVIA.Monitor.Domain.Data
     /// </summary>
     public static class MonitorUtils
     {
+        #region Fields
+
         /// <summary>
         /// One state per status: data is shown when Correct or NoNewData, and is being requested
         /// when Waiting, NoNewData or RefreshSymbol.
@@ -20,9 +22,15 @@ namespace QUAREVIA.Monitor.Domain.Data
                 status == MonitorCellStatus.Correct || status == MonitorCellStatus.NoNewData,
                 status == MonitorCellStatus.Waiting || status == MonitorCellStatus.NoNewData || status == MonitorCellStatus.RefreshSymbol));
 
+        #endregion
+
+        #region Methods
+
         public static MonitorCellState GetMonitorCellState(MonitorCellStatus status)
         {
             return _states[status];
         }
+
+        #endregion
     }
 }

@@ -7,14 +7,13 @@ namespace QUAREVIA.Monitor.Model.Data
     /// </summary>
     public class MonitorModelException : Exception
     {
+        #region Constructors
+
         public MonitorModelException(string message)
             : base(message)
         {
         }
 
-        public MonitorModelException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
+        #endregion
     }
 }

@@ -20,21 +20,33 @@ namespace QUAREVIA.Framework.Core.Utility
 
         #region Public methods
 
+        /// <summary>
+        /// Logs a formatted error.
+        /// </summary>
         public static void Error(string format, params object[] args)
         {
             write("ERROR", format, args);
         }
 
+        /// <summary>
+        /// Logs an error with its exception.
+        /// </summary>
         public static void Error(Exception exception, string message)
         {
             write("ERROR", "{0} {1}", new object[] { message, exception });
         }
 
+        /// <summary>
+        /// Logs a formatted warning.
+        /// </summary>
         public static void Warn(string format, params object[] args)
         {
             write("WARN", format, args);
         }
 
+        /// <summary>
+        /// Logs a formatted debug message.
+        /// </summary>
         public static void Debug(string format, params object[] args)
         {
             write("DEBUG", format, args);

@@ -11,6 +11,9 @@ namespace QUAREVIA.Framework.Domain.Data
     {
         #region Public methods
 
+        /// <summary>
+        /// Writes an Int32, most significant byte first.
+        /// </summary>
         public static void WriteInt32(IBitWriter archive, int value)
         {
             for (var shift = 24; shift >= 0; shift -= 8)
@@ -19,6 +22,9 @@ namespace QUAREVIA.Framework.Domain.Data
             }
         }
 
+        /// <summary>
+        /// Reads an Int32, most significant byte first.
+        /// </summary>
         public static int ReadInt32(IBitReader archive)
         {
             var value = 0;
@@ -29,6 +35,9 @@ namespace QUAREVIA.Framework.Domain.Data
             return value;
         }
 
+        /// <summary>
+        /// Writes a has-value bit, then the UTF-8 byte count and the bytes.
+        /// </summary>
         public static void WriteNullableString(IBitWriter archive, string value)
         {
             archive.WriteBool(value != null);
@@ -43,6 +52,9 @@ namespace QUAREVIA.Framework.Domain.Data
             }
         }
 
+        /// <summary>
+        /// Reads a string written by WriteNullableString.
+        /// </summary>
         public static string ReadNullableString(IBitReader archive)
         {
             if (!archive.ReadBool())
@@ -57,6 +69,9 @@ namespace QUAREVIA.Framework.Domain.Data
             return Encoding.UTF8.GetString(bytes);
         }
 
+        /// <summary>
+        /// Writes a has-value bit, then the value.
+        /// </summary>
         public static void WriteNullableBool(IBitWriter archive, bool? value)
         {
             archive.WriteBool(value.HasValue);
@@ -66,6 +81,9 @@ namespace QUAREVIA.Framework.Domain.Data
             }
         }
 
+        /// <summary>
+        /// Reads a value written by WriteNullableBool.
+        /// </summary>
         public static bool? ReadNullableBool(IBitReader archive)
         {
             return archive.ReadBool() ? archive.ReadBool() : (bool?)null;

@@ -19,6 +19,9 @@ namespace QUAREVIA.Framework.Domain.Data
 
         #region Constructors
 
+        /// <summary>
+        /// Creates a reader over the bytes.
+        /// </summary>
         public BitReader(byte[] bytes)
         {
             QUAREVIAUtils.VerifyArgumentNotNull(bytes, nameof(bytes));
@@ -29,6 +32,9 @@ namespace QUAREVIA.Framework.Domain.Data
 
         #region Implementation of IBitReader
 
+        /// <summary>
+        /// Reads the next eight bits.
+        /// </summary>
         public byte ReadByte()
         {
             var value = PeekByte();
@@ -36,11 +42,17 @@ namespace QUAREVIA.Framework.Domain.Data
             return value;
         }
 
+        /// <summary>
+        /// Gets the next eight bits without moving past them.
+        /// </summary>
         public byte PeekByte()
         {
             return (byte)peekBits(8);
         }
 
+        /// <summary>
+        /// Reads the next bit.
+        /// </summary>
         public bool ReadBool()
         {
             var value = peekBits(1) != 0;

@@ -17,16 +17,25 @@ namespace QUAREVIA.Framework.Domain.Data
 
         #region Implementation of IBitWriter
 
+        /// <summary>
+        /// Gets the bytes written so far; the last one is padded with zero bits.
+        /// </summary>
         public byte[] Bytes
         {
             get { return _bytes.ToArray(); }
         }
 
+        /// <summary>
+        /// Writes the byte's eight bits.
+        /// </summary>
         public void WriteByte(byte value)
         {
             writeBits(value, 8);
         }
 
+        /// <summary>
+        /// Writes one bit.
+        /// </summary>
         public void WriteBool(bool value)
         {
             writeBits(value ? 1 : 0, 1);

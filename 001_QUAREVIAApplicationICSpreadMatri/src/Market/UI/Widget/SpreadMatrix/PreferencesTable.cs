@@ -66,6 +66,9 @@ namespace QUAREVIA.Market.UI.Widget.SpreadMatrix
             get { return (decimal[])_predefinedOrderSizes.Clone(); }
         }
 
+        /// <summary>
+        /// Gets the default order size.
+        /// </summary>
         public decimal DefaultOrderSize
         {
             get { return _defaultOrderSize; }
@@ -75,6 +78,9 @@ namespace QUAREVIA.Market.UI.Widget.SpreadMatrix
 
         #region Public methods
 
+        /// <summary>
+        /// Gets the preference's value; the type's default when it is not set.
+        /// </summary>
         public T GetPreference<T>(PreferencesKey key)
         {
             object value;
@@ -147,6 +153,9 @@ namespace QUAREVIA.Market.UI.Widget.SpreadMatrix
             }
         }
 
+        /// <summary>
+        /// Gets the button colour of the scheme and state.
+        /// </summary>
         public Color GetButtonColor(ButtonFaceColorScheme scheme, WorkingOrdersState state)
         {
             return _buttonColors[new ButtonColorKey(scheme, state)];

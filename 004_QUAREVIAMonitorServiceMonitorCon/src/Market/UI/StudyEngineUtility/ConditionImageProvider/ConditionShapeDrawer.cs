@@ -5,28 +5,43 @@ using QUAREVIA.Framework.Core.Components.Utils;
 namespace QUAREVIA.Market.UI.StudyEngineUtility.ConditionImageProvider
 {
     /// <summary>
-    /// Draws one condition's shape: on or off, its shape index and colour.
+    /// Draws one condition's shape: on or off, and its shape index.
     /// </summary>
     public class ConditionShapeDrawer : IConditionShapeDrawer
     {
+        #region Fields
+
         private readonly IConditionImageProvider _conditionImageProvider;
         private int _shapeIndex;
+
+        #endregion
+
+        #region Constructors
 
         public ConditionShapeDrawer(IConditionImageProvider conditionImageProvider)
         {
             _conditionImageProvider = conditionImageProvider;
         }
 
+        #endregion
+
+        #region Properties
+
         public bool IsOn { get; private set; }
 
-        public Color Color { get; private set; }
+        #endregion
+
+        #region Methods
 
         public void Update(bool isOn, int shapeIndex, Color color)
         {
             IsOn = isOn;
             _shapeIndex = shapeIndex;
-            Color = color;
         }
+
+        #endregion
+
+        #region IConditionShapeDrawer Members
 
         /// <summary>
         /// Gets an image of the bounds' size with the shape in the colour, placed as the alignment
@@ -51,5 +66,7 @@ namespace QUAREVIA.Market.UI.StudyEngineUtility.ConditionImageProvider
                 return image;
             }
         }
+
+        #endregion
     }
 }

@@ -10,8 +10,14 @@ namespace QUAREVIA.Market.UI.StudyEngineUtility.ConditionImageProvider
     /// </summary>
     public sealed class ConditionShapeImageProvider : IConditionImageProvider
     {
+        #region Fields
+
         private const int SIZE = 12;
         private readonly Dictionary<int, GraphicsPath> _shapes = new Dictionary<int, GraphicsPath>();
+
+        #endregion
+
+        #region IConditionImageProvider Members
 
         public void CacheConditionShapes(int shapeIndex)
         {
@@ -66,5 +72,7 @@ namespace QUAREVIA.Market.UI.StudyEngineUtility.ConditionImageProvider
             }
             return image;
         }
+
+        #endregion
     }
 }

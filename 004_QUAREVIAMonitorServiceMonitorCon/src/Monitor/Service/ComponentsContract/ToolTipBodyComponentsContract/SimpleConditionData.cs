@@ -7,14 +7,22 @@ namespace QUAREVIA.Monitor.Service.ComponentsContract.ToolTipBodyComponentsContr
     /// </summary>
     public sealed class SimpleConditionData
     {
+        #region Constructors
+
         public SimpleConditionData(string caption, Color color)
         {
             Caption = caption;
             Color = color;
         }
 
+        #endregion
+
+        #region Properties
+
         public string Caption { get; }
 
         public Color Color { get; }
+
+        #endregion
     }
 }

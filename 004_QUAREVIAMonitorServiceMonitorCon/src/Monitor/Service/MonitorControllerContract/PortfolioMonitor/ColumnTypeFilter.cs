@@ -5,16 +5,21 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor
     /// </summary>
     public sealed class ColumnTypeFilter
     {
+        #region Fields
+
         /// <summary>
         /// Columns whose cells place or show orders.
         /// </summary>
-        public static readonly ColumnTypeFilter TradingColumnFilter = new ColumnTypeFilter("Trading");
+        public static readonly ColumnTypeFilter TradingColumnFilter = new ColumnTypeFilter();
 
-        private ColumnTypeFilter(string name)
+        #endregion
+
+        #region Constructors
+
+        private ColumnTypeFilter()
         {
-            Name = name;
         }
 
-        public string Name { get; }
+        #endregion
     }
 }

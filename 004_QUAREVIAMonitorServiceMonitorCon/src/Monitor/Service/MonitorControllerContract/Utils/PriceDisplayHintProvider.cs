@@ -13,6 +13,8 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.Utils
         /// </summary>
         public struct PriceDisplayHint
         {
+            #region Constructors
+
             public PriceDisplayHint(bool isFastMarket, TickRange tickRange, NetChangeType netChangeType)
             {
                 IsFastMarket = isFastMarket;
@@ -20,11 +22,17 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.Utils
                 NetChangeType = netChangeType;
             }
 
+            #endregion
+
+            #region Properties
+
             public bool IsFastMarket { get; }
 
             public TickRange TickRange { get; }
 
             public NetChangeType NetChangeType { get; }
+
+            #endregion
         }
     }
 }

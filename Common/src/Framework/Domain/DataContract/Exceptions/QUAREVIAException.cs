@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization;
 
 namespace QUAREVIA.Framework.Domain.DataContract.Exceptions
 {
@@ -20,11 +19,6 @@ namespace QUAREVIA.Framework.Domain.DataContract.Exceptions
 
         public QUAREVIAException(string message, Exception innerException)
             : base(message, innerException)
-        {
-        }
-
-        protected QUAREVIAException(SerializationInfo info, StreamingContext context)
-            : base(info, context)
         {
         }
     }

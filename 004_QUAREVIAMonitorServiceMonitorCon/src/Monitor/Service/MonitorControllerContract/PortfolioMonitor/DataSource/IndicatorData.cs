@@ -7,7 +7,13 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Da
     /// </summary>
     public sealed class IndicatorData
     {
+        #region Fields
+
         public static readonly IndicatorData Empty = new IndicatorData(null, null, null, null, false);
+
+        #endregion
+
+        #region Constructors
 
         /// <param name="isFirstVisibleOutput">Whether the output is its curve's first visible one, which carries the curve's conditions.</param>
         public IndicatorData(IStudyManager studyManager, IStudyCurve curve, IStudyOutput output, ICondition condition, bool isFirstVisibleOutput)
@@ -19,6 +25,10 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Da
             IsFirstVisibleOutput = isFirstVisibleOutput;
         }
 
+        #endregion
+
+        #region Properties
+
         public IStudyManager StudyManager { get; }
 
         public IStudyCurve Curve { get; }
@@ -28,5 +38,7 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Da
         public ICondition Condition { get; }
 
         public bool IsFirstVisibleOutput { get; }
+
+        #endregion
     }
 }

@@ -7,11 +7,19 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Da
     /// </summary>
     public sealed class PortfolioMonitorColumnContext
     {
+        #region Constructors
+
         public PortfolioMonitorColumnContext(VisualParameters parameters)
         {
             Parameters = parameters;
         }
 
+        #endregion
+
+        #region Properties
+
         public VisualParameters Parameters { get; }
+
+        #endregion
     }
 }

@@ -9,6 +9,8 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Vi
     /// </summary>
     public sealed class ToolTipBodyData
     {
+        #region Constructors
+
         public ToolTipBodyData(string caption, string text, Color color, IConditionShapeDrawer shapeDrawer, MonitorCellState state)
         {
             Caption = caption;
@@ -17,6 +19,10 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Vi
             ShapeDrawer = shapeDrawer;
             State = state;
         }
+
+        #endregion
+
+        #region Properties
 
         public string Caption { get; }
 
@@ -27,5 +33,7 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Vi
         public IConditionShapeDrawer ShapeDrawer { get; }
 
         public MonitorCellState State { get; }
+
+        #endregion
     }
 }

@@ -8,6 +8,8 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Vi
     /// </summary>
     public sealed class ToolTipData
     {
+        #region Constructors
+
         public ToolTipData(string firstTitle, string secondTitle, ToolTipBodyData contentData)
             : this(firstTitle, secondTitle, new List<ToolTipBodyData> { contentData }, null)
         {
@@ -21,6 +23,10 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Vi
             SimpleConditionsData = simpleConditionsData;
         }
 
+        #endregion
+
+        #region Properties
+
         public string FirstTitle { get; }
 
         public string SecondTitle { get; }
@@ -31,5 +37,7 @@ namespace QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.Vi
         /// Gets the simple conditions the value meets; null when the cell has none.
         /// </summary>
         public IList<SimpleConditionData> SimpleConditionsData { get; }
+
+        #endregion
     }
 }
