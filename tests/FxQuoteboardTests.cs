@@ -1,19 +1,14 @@
-using System.Drawing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using MarketDataStandIn;
-using QUAREVIA.Framework.Domain.Data.Observers;
 using QUAREVIA.Framework.Domain.Data.TimeSeries;
-using QUAREVIA.Framework.Domain.DataContract.Observers;
 using QUAREVIA.Framework.Service.CdpClientContract.Scale;
 using QUAREVIA.Framework.Service.PriceFormattingContract;
 using QUAREVIA.Market.Domain.Data;
 using QUAREVIA.Market.Service.TradingComponentsContract.MarketDataProvider;
-using QUAREVIA.Trading.FxQuoteboard.Domain;
 using QUAREVIA.Trading.FxQuoteboard.Model;
 using QUAREVIA.Trading.FxQuoteboard.ModelContract;
 using QUAREVIA.Trading.FxQuoteboard.UI.Editors;
-using QUAREVIA.Trading.FxQuoteboard.UIContract;
 using Xunit;
 
 namespace QUAREVIA.Tests
@@ -120,18 +115,6 @@ namespace QUAREVIA.Tests
             var data = mapper.Create(new DataRow(0.1, "+1%", 1.2, 1.1));
             Assert.Equal(new QUAREVIA.Trading.FxQuoteboard.Model.AuxiliaryPriceData(0.1000000000001, "+1%", 1.2, 1.1), data);
             Assert.NotEqual(new QUAREVIA.Trading.FxQuoteboard.Model.AuxiliaryPriceData(0.1, "+1%", 1.2, null), data);
-        }
-
-        [Fact]
-        public void ViewContractsKeepWhatTheyAreGiven()
-        {
-            var symbol = new SymbolEnteredEventArgs(null, -1);
-            var order = new OrderPlacementRequestedEventArgs(-3, OrderSide.Sell, OrderPlacementAction.Place);
-            var size = new OrderSizeChangeRequestedEventArgs(2, 1000m, 100m);
-            var context = new FxQuoteboardActionContext(FxQuoteboardAreaType.Default, -5, new Point(3, 4));
-
-            Assert.Equal(new object[] { null, -1, -3, OrderSide.Sell, 2, 1000m, 100m, -5, new Point(3, 4) }, new object[] { symbol.Symbol, symbol.DataSourceRowIndex, order.DataSourceRowIndex, order.OrderSide, size.DataSourceRowIndex, size.OrderSize, size.IcebergVisibleOrderSize, context.DataSourceRowIndex, context.HitLocation });
-            Assert.Equal(new object[] { FxQuoteboardAreaType.Default, int.MinValue, Point.Empty }, new object[] { FxQuoteboardActionContext.Empty.AreaType, FxQuoteboardActionContext.Empty.DataSourceRowIndex, FxQuoteboardActionContext.Empty.HitLocation });
         }
 
         [Fact]

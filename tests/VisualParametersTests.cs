@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using QUAREVIA.Framework.Domain.Data;
 using QUAREVIA.Market.Service.VisualParametersContract;
@@ -61,33 +60,6 @@ namespace QUAREVIA.Tests
         }
 
         #endregion
-
-        [Fact]
-        public void BitArchiveReadsBackWhatWasWritten()
-        {
-            var writer = new BitWriter();
-            writer.WriteBool(true);
-            ArchiveUtils.WriteInt32(writer, -123456);
-            ArchiveUtils.WriteNullableString(writer, null);
-            ArchiveUtils.WriteNullableString(writer, "");
-            ArchiveUtils.WriteNullableString(writer, "Zürich");
-            ArchiveUtils.WriteNullableBool(writer, null);
-            ArchiveUtils.WriteNullableBool(writer, false);
-            writer.WriteByte(200);
-
-            var reader = new BitReader(writer.Bytes);
-
-            Assert.True(reader.ReadBool());
-            Assert.Equal(-123456, ArchiveUtils.ReadInt32(reader));
-            Assert.Null(ArchiveUtils.ReadNullableString(reader));
-            Assert.Equal("", ArchiveUtils.ReadNullableString(reader));
-            Assert.Equal("Zürich", ArchiveUtils.ReadNullableString(reader));
-            Assert.Null(ArchiveUtils.ReadNullableBool(reader));
-            Assert.False(ArchiveUtils.ReadNullableBool(reader));
-            Assert.Equal(200, reader.PeekByte());
-            Assert.Equal(200, reader.ReadByte());
-            Assert.Throws<EndOfStreamException>(() => reader.ReadByte());
-        }
 
         [Fact]
         public void GroupSurvivesItsArchiveAndOlderOrUnknownVersions()

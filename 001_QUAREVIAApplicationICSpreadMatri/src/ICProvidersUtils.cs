@@ -8,6 +8,8 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper
     /// </summary>
     internal static class ICProvidersUtils
     {
+        #region Methods
+
         /// <summary>
         /// Keeps the reference to the provider.
         /// </summary>
@@ -37,5 +39,7 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper
             }
             comObject = null;
         }
+
+        #endregion
     }
 }

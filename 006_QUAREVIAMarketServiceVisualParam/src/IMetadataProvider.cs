@@ -7,6 +7,9 @@ namespace QUAREVIA.Market.Service.VisualParametersContract
     /// </summary>
     public interface IMetadataProvider
     {
+        /// <summary>
+        /// Gets the metadata of the basic formatting group.
+        /// </summary>
         IVisualParametersGroupMetadata<BasicFormattingGroup, BasicFormattingGroupParameters> BasicFormattingMetadata { get; }
     }
 }

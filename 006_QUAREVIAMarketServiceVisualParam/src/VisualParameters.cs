@@ -13,6 +13,9 @@ namespace QUAREVIA.Market.Service.VisualParametersContract
     {
         #region Constructors
 
+        /// <summary>
+        /// Creates a node with no children, groups or conditions.
+        /// </summary>
         public VisualParameters()
         {
             Children = new List<VisualParameters>();

@@ -12,9 +12,6 @@ namespace Coversant.SoapBox.Core
     {
         public AsynchronousPacketAttribute(Type packetType)
         {
-            PacketType = packetType;
         }
-
-        public Type PacketType { get; }
     }
 }

@@ -9,19 +9,19 @@ namespace DevExpress.XtraEditors.ViewInfo
     /// </summary>
     public class TextEditViewInfo
     {
+        private readonly RepositoryItem _item;
+
         public TextEditViewInfo(RepositoryItem item)
         {
-            Item = item;
+            _item = item;
         }
-
-        public RepositoryItem Item { get; }
 
         /// <summary>
         /// Gets the control that owns the editor's repository item.
         /// </summary>
         protected BaseControl OwnerControl
         {
-            get { return Item.OwnerEdit; }
+            get { return _item.OwnerEdit; }
         }
     }
 }

@@ -1,36 +1,38 @@
-using System;
 using QUAREVIA.Market.Service.OrdPosTrkAdapterContract;
 
 namespace QUAREVIA.Market.UI.Widget.SpreadMatrix.Nugget
 {
     /// <summary>
-    /// Names the face colour of one kind of order button in one working-orders state.
+    /// Names the face colour of one kind of order button in one working-orders state; keys with
+    /// the same scheme and state are equal.
     /// </summary>
-    public struct ButtonColorKey : IEquatable<ButtonColorKey>
+    public struct ButtonColorKey
     {
+        #region Constructors
+
+        /// <summary>
+        /// Creates the key of the scheme in the state.
+        /// </summary>
         public ButtonColorKey(ButtonFaceColorScheme scheme, WorkingOrdersState state)
         {
             Scheme = scheme;
             State = state;
         }
 
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the kind of order button.
+        /// </summary>
         public ButtonFaceColorScheme Scheme { get; }
 
+        /// <summary>
+        /// Gets the working-orders state.
+        /// </summary>
         public WorkingOrdersState State { get; }
 
-        public bool Equals(ButtonColorKey other)
-        {
-            return Scheme == other.Scheme && State == other.State;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ButtonColorKey key && Equals(key);
-        }
-
-        public override int GetHashCode()
-        {
-            return (int)Scheme * 31 + (int)State;
-        }
+        #endregion
     }
 }

@@ -9,6 +9,8 @@ namespace QUAREVIA.Market.UI.Widget.SpreadMatrix.Utility
     /// </summary>
     public static class SerializationUtils
     {
+        #region Methods
+
         /// <summary>
         /// Writes whether there is a list, then its count and each strategy.
         /// </summary>
@@ -41,5 +43,7 @@ namespace QUAREVIA.Market.UI.Widget.SpreadMatrix.Utility
             }
             return strategies;
         }
+
+        #endregion
     }
 }
