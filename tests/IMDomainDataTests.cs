@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
 using System.Xml;
 using Coversant.SoapBox.Base;
 using QUAREVIA.IM.Domain.Data;
@@ -132,6 +134,7 @@ namespace QUAREVIA.Tests
             Assert.Throws<ArgumentNullException>(() => MessageUtility.Serialize(null));
             Assert.Throws<ArgumentException>(() => MessageUtility.Deserialize(""));
             Assert.Throws<ArgumentException>(() => MessageUtility.Deserialize(null));
+            Assert.Throws<SerializationException>(() => MessageUtility.Deserialize(MessageUtility.Serialize(new StringBuilder("not a message"))));
         }
 
         [Fact]
@@ -181,6 +184,7 @@ namespace QUAREVIA.Tests
             clone.DisplayName = "Bob";
             Assert.Equal("Ann", preferences.DisplayName);
             Assert.Single(preferences.MessageTemplates);
+            Assert.Equal("", ((IMPreferences)new IMPreferences().Clone()).DisplayName);
             var template = (MessageTemplate)preferences.MessageTemplates[0].Clone();
             Assert.NotSame(preferences.MessageTemplates[0], template);
             Assert.Equal("ok", template.Message);

@@ -139,8 +139,9 @@ namespace QUAREVIA.IM.Domain.Data
         /// </summary>
         public object Clone()
         {
-            return new IMPreferences(_availableStatus, string.Copy(_displayName), _broadcastTimeout, _confirmLiveChatClosing,
-                                     new List<MessageTemplate>(MessageTemplates));
+            var clone = (IMPreferences)MemberwiseClone();
+            clone._messageTemplates = new List<MessageTemplate>(MessageTemplates);
+            return clone;
         }
 
         #endregion

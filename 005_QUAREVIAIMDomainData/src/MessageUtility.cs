@@ -41,6 +41,7 @@ namespace QUAREVIA.IM.Domain.Data
         /// <param name="serializedObject">String containing serialized object.</param>
         /// <returns>Deserialized object.</returns>
         /// <exception cref="ArgumentException">The string is null or empty.</exception>
+        /// <exception cref="System.Runtime.Serialization.SerializationException">The string holds a type that is not a message type.</exception>
         public static object Deserialize(string serializedObject)
         {
             if (string.IsNullOrEmpty(serializedObject))
@@ -51,7 +52,7 @@ namespace QUAREVIA.IM.Domain.Data
             var bytes = Convert.FromBase64String(serializedObject);
             using (var memoryStream = new MemoryStream(bytes))
             {
-                BinaryFormatter formatter = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter { Binder = new MessageSerializationBinder() };
                 return formatter.Deserialize(memoryStream);
             }
         }

@@ -46,7 +46,7 @@ namespace QUAREVIA.IM.Domain.Data.Protocol
         /// Constructor.
         /// </summary>
         public RemoveMessageFromCacheRequest(JabberID recipient, string messageId, JabberID to)
-            : base(_iqTypeId, typeof(GetCachedMessagesRequest), to)
+            : base(_iqTypeId, typeof(RemoveMessageFromCacheRequest), to)
         {
             if (recipient == null)
             {
