@@ -123,6 +123,8 @@ namespace QUAREVIA.Tests
             var file = copy(new FileMessage("ann@host", "bob@host", new FileInfo("/tmp/report.csv"), "report"));
             var user = copy(new User("ann", 3, "1.0", "ACME", "a@x", "Ann", "Lee", UserRole.Unknown, "desk", "Ann L"));
             var preferences = copy(new IMPreferences(false, "Ann", 30, false, new List<MessageTemplate> { new MessageTemplate("F2", "ok") }));
+            var id = Guid.NewGuid();
+            var protocol = copy(new ProtocolMessage { Id = id });
 
             Assert.Equal("ann", Assert.Single(broadcast.Recipients).UserId);
             Assert.Equal("closing", broadcast.Text);
@@ -131,6 +133,7 @@ namespace QUAREVIA.Tests
             Assert.Equal("report.csv", file.File.Name);
             Assert.Equal("Lee", user.LastName);
             Assert.Equal("ok", preferences.MessageTemplates[0].Message);
+            Assert.Equal(id, protocol.Id);
             Assert.Throws<ArgumentNullException>(() => MessageUtility.Serialize(null));
             Assert.Throws<ArgumentException>(() => MessageUtility.Deserialize(""));
             Assert.Throws<ArgumentException>(() => MessageUtility.Deserialize(null));

@@ -45,7 +45,7 @@ namespace QUAREVIA.IM.Domain.Data
             }
 
             return type.Assembly == typeof(MessageSerializationBinder).Assembly || type.IsPrimitive || type == typeof(string)
-                || type == typeof(DateTime) || type == typeof(FileInfo);
+                || type == typeof(DateTime) || type == typeof(Guid) || type == typeof(FileInfo);
         }
 
         #endregion
