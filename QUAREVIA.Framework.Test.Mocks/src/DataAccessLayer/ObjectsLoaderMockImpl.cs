@@ -67,7 +67,7 @@ namespace QUAREVIA.Framework.Test.Mocks.DataAccessLayer
             // Throws KeyNotFoundException if the queued result has no list for T.
             foreach (T item in result[typeof(T)])
             {
-                list.Add((T)item);
+                list.Add(item);
             }
             return list;
         }

@@ -1,4 +1,3 @@
-using QUAREVIA.Framework.Core.Components.Utils;
 using QUAREVIA.Market.Domain.Data.Output;
 using QUAREVIA.Monitor.Domain.Data;
 using QUAREVIA.Monitor.Service.MonitorControllerContract.PortfolioMonitor.DataSource;
@@ -31,7 +30,7 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
         #region IPortfolioTableCell
         public override ToolTipData GetToolTipData()
         {
-            var toolTipBodyData = new ToolTipBodyData(Column.GetCaption(true), Text, System.Drawing.Color.Empty, (IConditionShapeDrawer)null, CellState);
+            var toolTipBodyData = new ToolTipBodyData(Column.GetCaption(true), Text, System.Drawing.Color.Empty, null, CellState);
             return new ToolTipData(Row.SymbolSpecification.DisplaySymbol, string.Empty, toolTipBodyData);
         }
         #endregion

@@ -1,4 +1,3 @@
-using QUAREVIA.Framework.Core.Components.Utils;
 using QUAREVIA.Framework.Core.Utility;
 using QUAREVIA.Market.Service.StudyEngineContract;
 using QUAREVIA.Market.Service.VisualParametersContract.ConditionalColoring;
@@ -91,12 +90,12 @@ namespace QUAREVIA.Monitor.Service.MonitorController.PortfolioMonitor.DataSource
         #region IPortfolioTableCell
         public ToolTipData GetToolTipData()
         {
-            var outputColumn = ((PortfolioMonitorIndicatorColumn)Column);
+            var outputColumn = (PortfolioMonitorIndicatorColumn)Column;
             bool areIndicatorParametersShown = outputColumn.AreIndicatorParametersShown;
             var toolTipBodyData = new ToolTipBodyData
                 (IndicatorCaptionBuilder.CreateOutputCaption(IndicatorData, true, areIndicatorParametersShown,
                     outputColumn.CustomIndicatorName),
-                Text, BusinessTextColor, (IConditionShapeDrawer)null, getOutputState());
+                Text, BusinessTextColor, null, getOutputState());
             // An empty custom name falls back to the chart specification's short caption.
             var toolTipCaption = string.IsNullOrEmpty(outputColumn.CustomName)
                 ? IndicatorData.StudyManager.BuildChartSpecification().GetShortCaption(true)
