@@ -91,7 +91,7 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper.ICDataConsumers
                 _mainPreferencesTable.SetPreference(PreferencesKey.Months, Convert.FromBase64String(info.months));
                 // A null or empty strategy string is stored as a null array rather than an empty
                 // one.
-                _mainPreferencesTable.SetPreference(PreferencesKey.SpreadStrategies, DeserializeStrateries(info.strategies));
+                _mainPreferencesTable.SetPreference(PreferencesKey.SpreadStrategies, DeserializeStrategies(info.strategies));
                 _mainPreferencesTable.ResumeChanged(false);
             }
         }
@@ -193,7 +193,7 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper.ICDataConsumers
                 readCommodityDependentPreferences(_mainPreferencesTable, settings);
 
                 _mainPreferencesTable.SetPreference(PreferencesKey.Months, Convert.FromBase64String(settings.months));
-                _mainPreferencesTable.SetPreference(PreferencesKey.SpreadStrategies, DeserializeStrateries(settings.strategies));
+                _mainPreferencesTable.SetPreference(PreferencesKey.SpreadStrategies, DeserializeStrategies(settings.strategies));
             }
             finally
             {
@@ -368,7 +368,7 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper.ICDataConsumers
         #region FlushSettings
 
         /// <summary>
-        /// Transform Editable user settings into FromStudy settings data structure
+        /// Transform Editable user settings into COM settings data structure
         /// </summary>
         /// <returns>Settings data structure, containing user settings.</returns>
         private static SpreadMatrixCom.SSettings exportSettings(PreferencesTable prefTable)
@@ -376,7 +376,7 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper.ICDataConsumers
             // Every field not set below keeps its default, and type is set to None at the end.
             var settings = new SpreadMatrixCom.SSettings { displayNetChange = (short) (prefTable.GetPreference<bool>(PreferencesKey.NetChangeColoring) ? 1 : 0) };
 
-            settings.strategies = SerializeStrateries(prefTable.GetPreference<SpreadStrategy[]>(PreferencesKey.SpreadStrategies));
+            settings.strategies = SerializeStrategies(prefTable.GetPreference<SpreadStrategy[]>(PreferencesKey.SpreadStrategies));
             settings.months = Convert.ToBase64String(prefTable.GetPreference<byte[]>(PreferencesKey.Months));
             settings.areHorizontalOutrightsVisible = (short)(prefTable.GetPreference<bool>(PreferencesKey.OutrightHorizontal) ? 1 : 0);
             settings.areVerticalOutrightsVisible = (short)(prefTable.GetPreference<bool>(PreferencesKey.OutrightVertical) ? 1 : 0);
@@ -476,7 +476,7 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper.ICDataConsumers
             }
         }
 
-        private static string SerializeStrateries(SpreadStrategy[] filter)
+        private static string SerializeStrategies(SpreadStrategy[] filter)
         {
             IBitWriter iBitWriter = new BitWriter();
             SerializationUtils.SerializeSpreadStrategyList(iBitWriter, filter);
@@ -484,7 +484,7 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper.ICDataConsumers
             return Convert.ToBase64String(iBitWriter.Bytes);
         }
 
-        private static SpreadStrategy[] DeserializeStrateries(string base64String)
+        private static SpreadStrategy[] DeserializeStrategies(string base64String)
         {
             // Null or empty input yields null, which matches how SetCommodities and
             // OnAccountChanged store a missing strategy list.
@@ -840,7 +840,7 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper.ICDataConsumers
 
         private static int adjustColorFrom(uint colorref)
         {
-            const int _alpha = unchecked((int)0xff000000);
+            const int alpha = unchecked((int)0xff000000);
             uint red = colorref & 0xff;
             uint green = colorref & 0xff00;
             uint blue = colorref & 0xff0000;
@@ -849,7 +849,7 @@ namespace QUAREVIA.Application.IC.SpreadMatrixWrapper.ICDataConsumers
             // (0xAARRGGBB) with full opacity by swapping red and blue. Example: 0x000080FF (red
             // 255, green 128, blue 0) becomes 0xFFFF8000. The incoming high byte is dropped
             // because only the three channel masks are kept.
-            return _alpha | ((int)red << 16) | (int)green | (int)blue >> 16;
+            return alpha | ((int)red << 16) | (int)green | (int)blue >> 16;
         }
 
         private static uint adjustColorTo(uint color)

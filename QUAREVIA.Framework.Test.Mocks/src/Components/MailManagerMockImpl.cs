@@ -69,7 +69,7 @@ namespace QUAREVIA.Framework.Test.Mocks.Components
         /// Only the public Send method invokes this callback; the explicit SendSmtp and
         /// SendTestSmtpMessage do not.
         /// </summary>
-        private Action<MailMessage> _onMailSentCallaback;
+        private Action<MailMessage> _onMailSentCallback;
         #endregion
 
         #region Public methods
@@ -82,7 +82,7 @@ namespace QUAREVIA.Framework.Test.Mocks.Components
         {
             // Null is rejected here; use ResetCallback to clear.
             QUAREVIAUtils.VerifyArgumentNotNull(onMailSentCallback, "onMailSentCallback");
-            _onMailSentCallaback = onMailSentCallback;
+            _onMailSentCallback = onMailSentCallback;
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace QUAREVIA.Framework.Test.Mocks.Components
         /// </summary>
         public void ResetCallback()
         {
-            _onMailSentCallaback = null;
+            _onMailSentCallback = null;
         }
 
         #endregion
@@ -102,8 +102,8 @@ namespace QUAREVIA.Framework.Test.Mocks.Components
         /// <param name="message">Message to be "sent"</param>
         public void Send(MailMessage message)
         {
-            if (_onMailSentCallaback != null)
-                _onMailSentCallaback(message);
+            if (_onMailSentCallback != null)
+                _onMailSentCallback(message);
         }
         
         #endregion

@@ -110,18 +110,18 @@ namespace QUAREVIA.Framework.Test.Mocks.Configuration
         }
 
         /// <summary>
-        /// Parses NUL-separated "name=value" pairs; the split uses a one-element char array holding
-        /// '\0'. Only the first '=' splits, so "a=b=c" gives a -&gt; "b=c".
+        /// Parses NUL-separated "name=value" pairs. Only the first '=' splits, so "a=b=c" gives
+        /// a -&gt; "b=c".
         /// </summary>
         public MockInstanceConfiguration(string arguments, XmlElement configuration) : this(configuration)
         {
             char[] delimiter = { '=' };
             string[] splitArg;
 
-            foreach (string i in arguments.Split(new char[1]))
+            foreach (string argument in arguments.Split('\0'))
             {
                 
-                splitArg = i.Split(delimiter, 2);
+                splitArg = argument.Split(delimiter, 2);
                 // Empty entries, such as after a trailing separator, are skipped; a later
                 // duplicate name overwrites the earlier value.
                 if (splitArg[0].Length > 0)

@@ -92,7 +92,7 @@ namespace QUAREVIA.Trading.FxQuoteboard.Model
 		}
 
 		/// <summary>
-		/// Realeses all required resources.
+		/// Releases all required resources.
 		/// </summary>
 		public void Release()
 		{
